@@ -1,0 +1,5 @@
+public partial class bord
+{
+	public UnityEngine.Camera cam;
+	public int type;
+}

@@ -1,0 +1,4 @@
+public partial class Propeller
+{
+	public float RotationSpeed;
+}
