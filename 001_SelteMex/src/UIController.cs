@@ -23,8 +23,8 @@ public class UIController : MonoBehaviour
     public GameObject loading;
 
     /// <summary>
-    /// The scene opens with time frozen while the tutorial intro plays. Nothing in this class sets
-    /// timeScale back.
+    /// The scene opens with time frozen while the tutorial intro plays; ResumeGame, the intro's Play,
+    /// sets timeScale back.
     /// </summary>
     void Start ()
     {
@@ -35,10 +35,11 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Pausing only swaps panels. Time.timeScale is left unchanged.
+    /// Pausing swaps panels and freezes time until ResumeGame.
     /// </summary>
     public void PauseGame()
     {
+        Time.timeScale = 0;
         InGameUI.SetActive(false);
         GetComponent<AudioSource>().PlayOneShot(buttonPress);
         PausePanel.SetActive(true);
@@ -47,6 +48,7 @@ public class UIController : MonoBehaviour
 
     public void ResumeGame()
     {
+        Time.timeScale = 1;
         InGameUI.SetActive(true);
         GetComponent<AudioSource>().PlayOneShot(buttonPress);
         PausePanel.SetActive(false);
