@@ -40,9 +40,9 @@ public class PlayerScript : MonoBehaviour {
         {
             gameObject.transform.LookAt(saz.currentTarget.transform);
 
-            // The yaws are compared as raw 0–360 values with no wrap-around. Example: player 100,
-            // target 150 lies in 10..190, which gives a knockout; a target at 300 gives a counter.
-            if (saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y + 90 && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y - 90)
+            // The yaws are compared across the 0/360 wrap. Example: player 350, target 10 lies within
+            // 90 either way, which gives a knockout; a target at 200 gives a counter.
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, saz.currentTarget.transform.localEulerAngles.y)) <= 90)
             {
                 KnockOutAttackStart();
             }
