@@ -5,11 +5,13 @@ public class Currency  {
 	private static int _Coins;
 
 	public static int GetCoinAmount() {
-		return  999999888;
+		ManagePlayerPrefs();
+		return _Coins;
 	}
 
 	public static void UpdateCoins(int coins, bool deductCoins)
 	{
+		ManagePlayerPrefs();
 		if(deductCoins == false)
 		{
 			_Coins = _Coins + coins;
