@@ -159,6 +159,7 @@ public class LevelTests : SceneTest
 
         level = Level.Build();
         level.ui.Restart();
+        Assert.False(level.ui);
         Assert.Equal(4, Application.loadedLevel);
         SceneManager.LoadScene(10);
         level = Level.Build();
