@@ -44,8 +44,8 @@ public class CrossPromoIcon : MonoBehaviour
         print("IMAGE GET");
         print(www.texture.name);
 
-        // The icon is shown only if a DNS lookup succeeds.
-        if (HasConnection())
+        // The icon is shown only if a DNS lookup succeeds and the download brought no error.
+        if (HasConnection() && string.IsNullOrEmpty(www.error))
         {
             crossPromoIconImage.texture = www.texture;
             crossPromoIconImage.enabled = true;
@@ -54,6 +54,7 @@ public class CrossPromoIcon : MonoBehaviour
         else
             SelteMex.UtilsGssSdk.Log("Internet Not Available");
 
+        www.Dispose();
     }
 
     public static bool HasConnection()

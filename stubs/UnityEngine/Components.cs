@@ -139,7 +139,7 @@ namespace UnityEngine
         internal byte[] bytes;
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly Task<byte[]> download;
@@ -162,6 +162,10 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return new Texture2D { name = "", bytes = download.IsCompletedSuccessfully ? download.Result : new byte[0] }; }
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
