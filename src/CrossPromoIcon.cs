@@ -25,7 +25,7 @@ public class CrossPromoIcon : MonoBehaviour
 
         if (SelteMex.MelrovikAds.CrossPromoPackages != null)
         {
-            SplitUrl(SelteMex.MelrovikAds.CrossPromoPackages);
+            PickPackage(SelteMex.MelrovikAds.CrossPromoPackages);
             url = url + packageName + ".png";
             print("FINAL URL " + url);
             StartCoroutine(GetIcon());
@@ -70,9 +70,9 @@ public class CrossPromoIcon : MonoBehaviour
         }
     }
 
-    private void SplitUrl(string fullUrl)
+    private void PickPackage(string packages)
     {
-        string[] words = fullUrl.Split('*');
+        string[] words = packages.Split('*');
 
         // Random.Range with ints excludes the maximum, so any entry can be picked; "a*b*c" gives
         // a, b or c.

@@ -13,7 +13,7 @@ public class EnemyHealthBarScript : MonoBehaviour
 
     public Transform myTransform;
     public HealthManager hm;
-    public Vector3 guu;
+    public Vector3 barScale;
     // Start is called before the first frame update
     void Start()
     {
@@ -37,8 +37,8 @@ public class EnemyHealthBarScript : MonoBehaviour
             health = hm.health;
 
             // Width is the health fraction, for example 30 of 120 gives 0.25.
-            guu = new Vector3((float)health / (float)maxHealth, 1, 1);
-            myTransform.localScale = guu;
+            barScale = new Vector3((float)health / (float)maxHealth, 1, 1);
+            myTransform.localScale = barScale;
 
             myTransform.LookAt(mainCam.transform);
 

@@ -12,10 +12,10 @@ public class loading : MonoBehaviour
     {
         // WaitForSeconds uses scaled time, so with timeScale 0 the menu would never appear.
         Time.timeScale = 1;
-        StartCoroutine(st());
+        StartCoroutine(OpenMainMenu());
     }
 
-    IEnumerator st()
+    IEnumerator OpenMainMenu()
     {
 		// The menu opens 13.5 seconds after Start: 1.5 before the ad load and 12 after it.
 		yield return new WaitForSeconds(1.5f);

@@ -248,10 +248,10 @@ public class LevelTests : SceneTest
 
         Started().ui.PauseGame();
         Stopwatch clock = Stopwatch.StartNew();
-        while (TimerHandler.aTime.Enabled && clock.Elapsed.TotalSeconds < 5)
+        while (TimerHandler.adTimer.Enabled && clock.Elapsed.TotalSeconds < 5)
         {
             Thread.Sleep(50);
         }
-        Assert.False(TimerHandler.aTime.Enabled);
+        Assert.False(TimerHandler.adTimer.Enabled);
     }
 }

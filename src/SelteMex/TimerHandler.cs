@@ -4,7 +4,7 @@ namespace SelteMex
 {
     public class TimerHandler : MonoBehaviour
     {
-        public static System.Timers.Timer aTime;
+        public static System.Timers.Timer adTimer;
 
         public void StartInvokeRepeating()
         {
@@ -33,14 +33,14 @@ namespace SelteMex
         public static void SetTimer()
         {
             // Create a timer with a one second interval.
-            if (aTime == null)
+            if (adTimer == null)
             {
-                aTime = new System.Timers.Timer(1000);
+                adTimer = new System.Timers.Timer(1000);
             }
             // Hook up the Elapsed event for the timer. 
-            aTime.Elapsed += OnTimedEvent;
-            aTime.AutoReset = true;
-            aTime.Enabled = true;
+            adTimer.Elapsed += OnTimedEvent;
+            adTimer.AutoReset = true;
+            adTimer.Enabled = true;
         }
 
         private static void OnTimedEvent(object source, System.Timers.ElapsedEventArgs e)
@@ -50,8 +50,8 @@ namespace SelteMex
             {
                 ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.Default);
                 // The timer is kept, not disposed, so SetTimer reuses it.
-                aTime.Enabled = false;
-                aTime.Elapsed -= OnTimedEvent;
+                adTimer.Enabled = false;
+                adTimer.Elapsed -= OnTimedEvent;
             }
             else
             {
