@@ -61,7 +61,7 @@ public class CrossPromoIcon : MonoBehaviour
     {
         try
         {
-            IPHostEntry i = Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         }
         catch

@@ -19,7 +19,7 @@ public class EnemyHealthBarScript : MonoBehaviour
     {
         myTransform = GetComponent<Transform>();
         // Needs the bar to sit exactly two levels below the object holding HealthManager.
-        hm = transform.parent.transform.parent.GetComponent<HealthManager>();
+        hm = transform.parent.parent.GetComponent<HealthManager>();
         maxHealth = hm.health;
         health=hm.health;
     }
@@ -37,7 +37,7 @@ public class EnemyHealthBarScript : MonoBehaviour
             health = hm.health;
 
             // Width is the health fraction, for example 30 of 120 gives 0.25.
-            barScale = new Vector3((float)health / (float)maxHealth, 1, 1);
+            barScale = new Vector3((float)health / maxHealth, 1, 1);
             myTransform.localScale = barScale;
 
             myTransform.LookAt(mainCam.transform);

@@ -62,7 +62,7 @@ public class TriggerActionScriptOld : MonoBehaviour {
                     // motor timeScale is set to 0. This method does not restore it.
                     gameManager.player.GetComponent<Invector.vThirdPersonMotor>().timeScale = 0;
                     obj.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-                    Debug.Log("" + col.gameObject.name);
+                    Debug.Log(col.gameObject.name);
                     
                 }
                 else

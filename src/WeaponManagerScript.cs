@@ -30,7 +30,6 @@ public class WeaponManagerScript : MonoBehaviour {
     {
 
         RaycastHit hit;
-        Vector3 newPos = new Vector3(weapons[currentWeapon].transform.position.x, weapons[currentWeapon].transform.position.y + 0.5f, weapons[currentWeapon].transform.position.z);
         // Casts a sphere of radius 0.1 up to 100 units along the weapon's forward. On a miss, both
         // flags and lastTarget keep their previous values.
         if (Physics.SphereCast(weapons[currentWeapon].transform.position, 0.1f, weapons[currentWeapon].transform.forward, out hit, 100.0f))
